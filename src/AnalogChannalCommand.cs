@@ -104,7 +104,7 @@ namespace AnalogChannal
             CtrlEndPt.Target = CyConst.TGT_DEVICE;
             CtrlEndPt.ReqType = CyConst.REQ_VENDOR;
             CtrlEndPt.Direction = CyConst.DIR_FROM_DEVICE;
-            CtrlEndPt.ReqCode = (byte)0xb2;
+            CtrlEndPt.ReqCode = (byte)AnalogCMD.SetCouple;
             // The caller's value goes out as wValue, and the same variable is then overwritten
             // with the two-byte reply.
             CtrlEndPt.Value = value;
