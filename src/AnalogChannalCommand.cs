@@ -113,8 +113,7 @@ namespace AnalogChannal
             int datalen = 2;
             byte[] buf = new byte[2];
 
-            bool bSuccess;
-            bSuccess = CtrlEndPt.XferData(ref buf, ref datalen);
+            bool bSuccess = CtrlEndPt.XferData(ref buf, ref datalen);
             // The reply is little-endian: buf[0] is the low byte, so bytes 0x34, 0x12 give 0x1234.
             value = (ushort)((buf[1] << 8) | buf[0]);
             return bSuccess;
