@@ -9,7 +9,7 @@ namespace AnalogChannal
         static int Main()
         {
             CyFX2Device USBDevice = new CyFX2Device();
-            bool bSuccess = USBDevice.Command(AnalogCMD.SetGainVoltage, (ushort)((ushort)Voltage.CHAGainVoltage | 0x800));
+            bool bSuccess = USBDevice.Command(AnalogCMD.SetGainVoltage, (ushort)Voltage.CHAGainVoltage | 0x800);
             CyControlEndPoint CtrlEndPt = USBDevice.ControlEndPt;
             Console.WriteLine("Command sent request 0x{0:x2}, index {1}, value 0x{2:x4}", CtrlEndPt.ReqCode, CtrlEndPt.Index, CtrlEndPt.Value);
 
