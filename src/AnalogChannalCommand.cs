@@ -40,12 +40,12 @@ namespace AnalogChannal
             HOST_ARM_SEL,
         }
 
+        /// <summary>
+        /// Each value has its low 12 bits clear, so only the top nibble tells the entries
+        /// apart.
+        /// </summary>
         public enum Voltage : ushort
         {
-            /// <summary>
-            /// Each value has its low 12 bits clear, so only the top nibble tells the entries
-            /// apart.
-            /// </summary>
             CHAGainVoltage = 0x7000,
             CHAShiftVoltage = 0x6000,
             CHATriggerVoltage = 0x5000,
