@@ -57,7 +57,7 @@ namespace AnalogChannal
 
         public static bool Command(this CyFX2Device USBDevice, AnalogCMD CommandCode, ushort value)
         {
-            CyUSB.CyControlEndPoint CtrlEndPt = USBDevice.ControlEndPt;
+            CyControlEndPoint CtrlEndPt = USBDevice.ControlEndPt;
             if (CtrlEndPt == null)
                 return false;
 
@@ -78,7 +78,7 @@ namespace AnalogChannal
 
         public static bool CommandToAnalog(this CyFX2Device USBDevice, AnalogAddress address, ushort value)
         {
-            CyUSB.CyControlEndPoint CtrlEndPt = USBDevice.ControlEndPt;
+            CyControlEndPoint CtrlEndPt = USBDevice.ControlEndPt;
             if (CtrlEndPt == null)
                 return false;
 
@@ -97,7 +97,7 @@ namespace AnalogChannal
 
         public static bool CommandFromAnalog(this CyFX2Device USBDevice, AnalogAddress address, ref ushort value)
         {
-            CyUSB.CyControlEndPoint CtrlEndPt = USBDevice.ControlEndPt;
+            CyControlEndPoint CtrlEndPt = USBDevice.ControlEndPt;
             if (CtrlEndPt == null)
                 return false;
 
